@@ -546,7 +546,7 @@ namespace PowerDelete
                     bool b = false;
                     foreach (string s in sSubKeys)
                     {
-                        if (s == "Force Delete")
+                        if (string.Equals(s, "Force Delete", StringComparison.OrdinalIgnoreCase))
                         {
                             b = true;
                             break;
@@ -587,7 +587,11 @@ namespace PowerDelete
             for (int i = 0; i < lstProcs.Count; i++)
             {
                 lstProcs[i].CloseMainWindow();
-                lstProcs[i].Kill();
+                try
+                {
+                    lstProcs[i].Kill();
+                }
+                catch (InvalidOperationException) { }
                 Application.DoEvents();
             }
         }
