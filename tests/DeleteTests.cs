@@ -102,7 +102,7 @@ namespace PowerDelete.Tests
             });
             Assert.Equal(new string[] { "Delete" }, gui.Asked);
             Assert.True(Gone(targets));
-            Assert.Empty(Directory.GetFileSystemEntries(gui.Temp + "/programdata").Where(p => Path.GetFileName(p) != "fdonce.ini"));
+            Assert.Equal(new string[] { "fdonce.ini" }, Directory.GetFileSystemEntries(gui.Temp + "/programdata").Select(Path.GetFileName));
         }
 
         [Fact]
