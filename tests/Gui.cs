@@ -16,7 +16,7 @@ namespace PowerDelete.Tests
 {
     /// <summary>
     /// Starts PowerDelete as its users do, through its entry point, on a UI thread of its own,
-    /// and plays the user: a timer answers each message box and steps the test on the window.
+    /// and plays the user: timers answer each message box and step the test on the window.
     /// </summary>
     public class Gui
     {
