@@ -366,6 +366,7 @@ namespace PowerDelete
                 Application.DoEvents();
                 FileDeleter objDeleter = new FileDeleter();
                 int ii = 0;
+                bMsg = false;
                 foreach (string file in e.Files)
                 {
                     Application.DoEvents();
@@ -407,12 +408,11 @@ namespace PowerDelete
                             MoveFileEx(file, null, MoveFileFlags.MOVEFILE_DELAY_UNTIL_REBOOT);
                         }
                     }
-                    bMsg = false;
                     if (Directory.Exists(file))
                     {
-                        PendingDeleteDirectory(file);
                         try
                         {
+                            PendingDeleteDirectory(file);
                             if (ChkDel.Checked == true)
                             {
                                 Directory.Delete(file);
@@ -488,9 +488,9 @@ namespace PowerDelete
             }
             if (Directory.Exists(pfile))
             {
-                PendingDeleteDirectory(pfile);
                 try
                 {
+                    PendingDeleteDirectory(pfile);
                     if (ChkDel.Checked == true)
                     {
                         Directory.Delete(pfile);
@@ -565,13 +565,13 @@ namespace PowerDelete
                         chkMenu.Checked = false;
                     }
                 }
-                if (isInput == true)
-                {
-                    timerStart.Enabled = true;
-                }
 
             }
             catch { }
+            if (isInput == true)
+            {
+                timerStart.Enabled = true;
+            }
 
         }
 
@@ -703,8 +703,8 @@ namespace PowerDelete
                 //给文件夹删除注册表项
                 RegistryKey rgbKeyFolder = Registry.ClassesRoot.OpenSubKey("Folder\\Shell", true);
                 rgbKeyFolder.DeleteSubKeyTree("Force Delete");
-                rgbKeyFolder.DeleteSubKey("Force Delete");
-                rgbKeyFolder.DeleteValue("Force Delete");
+                rgbKeyFolder.DeleteSubKey("Force Delete", false);
+                rgbKeyFolder.DeleteValue("Force Delete", false);
                 rgbKeyFolder.Close();
             }
             catch (Exception e)
@@ -717,8 +717,8 @@ namespace PowerDelete
                 //给文件删除注册表项
                 RegistryKey rgbKeyAll = Registry.ClassesRoot.OpenSubKey("*\\Shell", true);
                 rgbKeyAll.DeleteSubKeyTree("Force Delete");
-                rgbKeyAll.DeleteSubKey("Force Delete");
-                rgbKeyAll.DeleteValue("Force Delete");
+                rgbKeyAll.DeleteSubKey("Force Delete", false);
+                rgbKeyAll.DeleteValue("Force Delete", false);
                 rgbKeyAll.Close();
                 rgbKeyAll.Close();
             }
@@ -729,8 +729,8 @@ namespace PowerDelete
                 //给文件夹删除注册表项
                 RegistryKey rgbKeyFolder = Registry.ClassesRoot.OpenSubKey("Folder\\Shell", true);
                 rgbKeyFolder.DeleteSubKeyTree("Unlock by ForceDelete");
-                rgbKeyFolder.DeleteSubKey("Unlock by ForceDelete");
-                rgbKeyFolder.DeleteValue("Unlock by ForceDelete");
+                rgbKeyFolder.DeleteSubKey("Unlock by ForceDelete", false);
+                rgbKeyFolder.DeleteValue("Unlock by ForceDelete", false);
                 rgbKeyFolder.Close();
             }
             catch { }
@@ -740,8 +740,8 @@ namespace PowerDelete
                 //给文件删除注册表项
                 RegistryKey rgbKeyAll = Registry.ClassesRoot.OpenSubKey("*\\Shell", true);
                 rgbKeyAll.DeleteSubKeyTree("Unlock by ForceDelete");
-                rgbKeyAll.DeleteSubKey("Unlock by ForceDelete");
-                rgbKeyAll.DeleteValue("Unlock by ForceDelete");
+                rgbKeyAll.DeleteSubKey("Unlock by ForceDelete", false);
+                rgbKeyAll.DeleteValue("Unlock by ForceDelete", false);
                 rgbKeyAll.Close();
             }
             catch { }
@@ -758,7 +758,7 @@ namespace PowerDelete
                 rgbNewKey.SetValue("Icon", Application.ExecutablePath);
                 //创建command，作为执行程序的执行命令输出参数
                 RegistryKey rk = rgbNewKey.CreateSubKey("Command");
-                rk.SetValue("", Application.ExecutablePath + " \"%1\"");
+                rk.SetValue("", "\"" + Application.ExecutablePath + "\" \"%1\"");
                 rk.Close();
 
                 rgbNewKey.Close();
@@ -775,7 +775,7 @@ namespace PowerDelete
                 rgbNewKeyAll.SetValue("Icon", Application.ExecutablePath);
                 //创建command，作为执行程序的执行命令输出参数
                 RegistryKey rkAll = rgbNewKeyAll.CreateSubKey("Command");
-                rkAll.SetValue("", Application.ExecutablePath + " \"%1\"");
+                rkAll.SetValue("", "\"" + Application.ExecutablePath + "\" \"%1\"");
                 rkAll.Close();
 
                 rgbNewKeyAll.Close();
@@ -790,7 +790,7 @@ namespace PowerDelete
                 rgbNewKey.SetValue("Icon", Application.ExecutablePath);
                 //创建command，作为执行程序的执行命令输出参数
                 RegistryKey rk = rgbNewKey.CreateSubKey("Command");
-                rk.SetValue("", Application.ExecutablePath + " unlock \"%1\"");
+                rk.SetValue("", "\"" + Application.ExecutablePath + "\" unlock \"%1\"");
                 rk.Close();
 
                 rgbNewKey.Close();
@@ -807,7 +807,7 @@ namespace PowerDelete
                 rgbNewKeyAll.SetValue("Icon", Application.ExecutablePath);
                 //创建command，作为执行程序的执行命令输出参数
                 RegistryKey rkAll = rgbNewKeyAll.CreateSubKey("Command");
-                rkAll.SetValue("", Application.ExecutablePath + " unlock \"%1\"");
+                rkAll.SetValue("", "\"" + Application.ExecutablePath + "\" unlock \"%1\"");
                 rkAll.Close();
 
                 rgbNewKeyAll.Close();
@@ -835,6 +835,7 @@ namespace PowerDelete
             Application.DoEvents();
             FileDeleter objDeleter = new FileDeleter();
             int ii = 0;
+            bMsg = false;
             foreach (string file in deleteFiles)
             {
                 Application.DoEvents();
@@ -877,12 +878,11 @@ namespace PowerDelete
                     }
 
                 }
-                bMsg = false;
                 if (Directory.Exists(file))
                 {
-                    PendingDeleteDirectory(file);
                     try
                     {
+                        PendingDeleteDirectory(file);
                         if (ChkDel.Checked == true)
                         {
                             Directory.Delete(file);
@@ -963,6 +963,11 @@ namespace PowerDelete
                     timerDetector.Enabled = false;
                     if (MessageBox.Show(this, "Are you sure to delete?", "Delete", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
                     {
+                        foreach (string file in Directory.GetFiles(programDataPath + "\\forcedeletetmp", "*", SearchOption.TopDirectoryOnly))
+                        {
+                            File.Delete(file);
+                        }
+                        timerDetector.Enabled = true;
                         return;
                     }
                     timerAni.Enabled = true;
@@ -1025,9 +1030,9 @@ namespace PowerDelete
                         }
                         if (Directory.Exists(str))
                         {
-                            PendingDeleteDirectory(str);
                             try
                             {
+                                PendingDeleteDirectory(str);
                                 if (ChkDel.Checked == true)
                                 {
                                     Directory.Delete(str);
@@ -1127,9 +1132,9 @@ namespace PowerDelete
                         }
                         if (Directory.Exists(str))
                         {
-                            PendingDeleteDirectory(str);
                             try
                             {
+                                PendingDeleteDirectory(str);
                                 if (ChkDel.Checked == true)
                                 {
                                     Directory.Delete(str);

@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -103,6 +104,47 @@ namespace PowerDelete.Tests
             Assert.Equal(new string[] { "Delete" }, gui.Asked);
             Assert.True(Gone(targets));
             Assert.Equal(new string[] { "fdonce.ini" }, Directory.GetFileSystemEntries(gui.Temp + "/programdata").Select(Path.GetFileName));
+        }
+
+        [Fact]
+        public void AHandOffAnsweredNoIsDroppedAndLaterOnesGoOnPastAFolderThatCannotBeRead()
+        {
+            Gui gui = new Gui();
+            string[] targets = gui.MakeTargets();
+            string locked = Path.Combine(targets[1], "sub", "locked");
+            Directory.CreateDirectory(locked);
+            Process.Start(new ProcessStartInfo("chmod", "000 " + locked) { UseShellExecute = false }).WaitForExit();
+            string requests = gui.Temp + "/programdata/forcedeletetmp";
+            bool declined = false;
+            gui.Run(new string[0], DialogResult.No, window =>
+            {
+                if (Directory.Exists(requests) == false)
+                {
+                    Gui.DropFileRights();
+                    typeof(Form1).Assembly.EntryPoint.Invoke(null, new object[] { targets });
+                    return false;
+                }
+                if (Directory.GetFiles(requests).Length != 0)
+                {
+                    return false;
+                }
+                if (declined)
+                {
+                    return true;
+                }
+                Assert.True(File.Exists(targets[0]));
+                declined = true;
+                gui.Answer = DialogResult.Yes;
+                // later starts' hand-offs, as Program leaves them
+                foreach (string target in targets)
+                {
+                    File.WriteAllText(requests + "/" + Guid.NewGuid().ToString("N"), target);
+                }
+                return false;
+            });
+            Assert.Equal(new string[] { "Delete", "Delete" }, gui.Asked);
+            Assert.False(File.Exists(targets[0]));
+            Assert.True(Directory.Exists(locked));
         }
 
         [Fact]

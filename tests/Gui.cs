@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 using Microsoft.Win32;
@@ -25,6 +26,7 @@ namespace PowerDelete.Tests
         public List<string> Asked = new List<string>();
         public List<string> Dialogs = new List<string>();
         public string Pick;
+        public DialogResult Answer;
 
         /// <summary>
         /// A fresh profile, as a new user has it: new ApplicationData and program data folders,
@@ -57,12 +59,13 @@ namespace PowerDelete.Tests
         }
 
         /// <summary>
-        /// Runs PowerDelete with the arguments; each message box is answered, the open-file dialog
+        /// Runs PowerDelete with the arguments; each message box is answered with Answer (answer, until a step changes it), the open-file dialog
         /// given Pick, each frmReg closed, and step is called on the visible window until it returns true, which closes it.
         /// </summary>
         public void Run(string[] args, DialogResult answer, Func<Form1, bool> step)
         {
             Exception error = null;
+            Answer = answer;
             Thread thread = new Thread(() =>
             {
                 Stopwatch clock = Stopwatch.StartNew();
@@ -80,7 +83,7 @@ namespace PowerDelete.Tests
                         if (form.GetType().Name == "MessageBoxForm")
                         {
                             Asked.Add(form.Text);
-                            form.DialogResult = answer;
+                            form.DialogResult = Answer;
                         }
                         else if (form.Text == "Open" && Pick != null)
                         {
@@ -192,6 +195,25 @@ namespace PowerDelete.Tests
             }
             return shell;
         }
+
+        /// <summary>
+        /// Takes from the calling thread root's rights to pass over file permissions (CAP_DAC_OVERRIDE,
+        /// CAP_DAC_READ_SEARCH), so that a folder of mode 000 is denied to it as to a user.
+        /// </summary>
+        public static void DropFileRights()
+        {
+            int[] header = { 0x20080522, 0 };
+            int[] sets = new int[6];
+            capget(header, sets);
+            sets[0] &= ~6;
+            capset(header, sets);
+        }
+
+        [DllImport("libc")]
+        private static extern int capget(int[] header, int[] sets);
+
+        [DllImport("libc")]
+        private static extern int capset(int[] header, int[] sets);
 
         /// <summary>
         /// Runs chattr on the file, to make it immutable (+i) or mutable again (-i).

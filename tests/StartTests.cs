@@ -72,7 +72,7 @@ namespace PowerDelete.Tests
         {
             Gui gui = new Gui();
             string[] names = { "Force Delete", "Unlock by ForceDelete" };
-            string[] commands = { Application.ExecutablePath + " \"%1\"", Application.ExecutablePath + " unlock \"%1\"" };
+            string[] commands = { "\"" + Application.ExecutablePath + "\" \"%1\"", "\"" + Application.ExecutablePath + "\" unlock \"%1\"" };
             gui.Run(new string[0], DialogResult.No, window => true);
             for (int i = 0; i < 2; i++)
             {
