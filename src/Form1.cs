@@ -612,15 +612,15 @@ namespace PowerDelete
                             {
                                 FileInfo fi = new FileInfo(lstToDelete.Items[i].ToString());
                                 System.IO.FileStream tfile = new System.IO.FileStream(lstToDelete.Items[i].ToString(), System.IO.FileMode.Open);
-                                System.IO.BinaryWriter objReader = new System.IO.BinaryWriter(tfile);
-                                objReader.Seek(0, System.IO.SeekOrigin.Begin);
+                                System.IO.BinaryWriter objWriter = new System.IO.BinaryWriter(tfile);
+                                objWriter.Seek(0, System.IO.SeekOrigin.Begin);
                                 byte x = 0;
                                 for (int j = 0; j < fi.Length; j++)
                                 {
-                                    objReader.Write(x);
+                                    objWriter.Write(x);
                                     Application.DoEvents();
                                 }
-                                objReader.Close();
+                                objWriter.Close();
                                 tfile.Close();
                             }
                             catch { }
