@@ -10,7 +10,6 @@ using MK.Tools;
 using System.IO;
 using System.Diagnostics;
 using Microsoft.Win32;
-using PowerDelete;
 
 namespace PowerDelete
 {
